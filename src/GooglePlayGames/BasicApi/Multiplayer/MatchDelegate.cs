@@ -1,0 +1,6 @@
+namespace GooglePlayGames.BasicApi.Multiplayer {
+    // <summary>
+    // Delegate for notifying a match event.
+    // </summary>
+    public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);
+}

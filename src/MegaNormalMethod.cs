@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Unity is 0, so unset fields use that method.
+/// </summary>
+[Serializable]
+public enum MegaNormalMethod
+{
+	Unity,
+	Mega
+};
