@@ -169,7 +169,7 @@ public static class GameScene
         GameObject go = Go("decoration");
         DecorationProxy proxy = Add<DecorationProxy>(go);
         proxy.fGenPosX = 2; proxy.fGenPosY = 4; proxy.fGenRandomX = 0.5f; proxy.fGenRandomY = 0.5f;
-        proxy.fSpeedX = 1; proxy.fSpeedY = -1; proxy.fPinSpeed = 30;
+        proxy.fSpeedX = 1; proxy.fSpeedY = -2; proxy.fPinSpeed = 10;
         GameObject view = Go("view", go);
         Add<Renderer>(view);
         Add<DecorationViewProxy>(view);
@@ -244,7 +244,7 @@ public static class GameScene
         info.pPauseDlg = pause;
 
         BirdHurtInfo hurt = play.pHurtInfo;
-        hurt.nEndDistance = 60;
+        hurt.nEndDistance = 100;
         hurt.pDlgWin = Engine.Asset(() => WinDialog(birdLook));
         hurt.pObjMedal = Go("Medal", uiRoot);
         hurt.nHurtScore1 = 15; hurt.pTexture1 = new Texture("bird_hurt1");

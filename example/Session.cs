@@ -68,10 +68,11 @@ public class Session : IObserver
     {
         GameObject go = GameObject.Find(name);
         UIButton button = go == null ? null : go.GetComponent<UIButton>();
+        bool enabled = button != null && button.enabled;
         if (button == null) Engine.ClickGui(name);
         else button.OnClick();
         Engine.Step(Frame);
-        return button != null && button.enabled;
+        return enabled;
     }
 
     public void Key()
