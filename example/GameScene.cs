@@ -102,7 +102,7 @@ public static class GameScene
         GameObject go = Go("missle");
         Add<Collider>(go).radius = new Vector2(0.1f, 0.1f);
         BulletMove move = Add<BulletMove>(go);
-        move.fMoveSpeed = 30;
+        move.fMoveSpeed = 10;
         move.ps = Go("trail", go);
         move.psXp = Go("trailXp", go);
         move.pBeginSound = Sound("fire");

@@ -169,9 +169,15 @@ public class Session : IObserver
         GameObject maxLine = GameObject.Find("MaxLine");
         text.AppendLine("lines: life=" + (lifeLine == null ? "-" : F(lifeLine.transform.position.y) + "(" + Read(lifeLine.pLable) + ")")
             + " best=" + (maxLine == null ? "hidden" : F(maxLine.transform.position.y)));
+        GameObject sky = GameObject.Find("Sky"), tint = GameObject.Find("Tint");
         text.AppendLine("background: tiles=" + string.Join(",", UnityEngine.Object.FindObjectsOfType<GenScenceItem>().Select(i => F(i.transform.position.y)))
-            + " decorations=" + UnityEngine.Object.FindObjectsOfType<DecorationProxy>().Length);
-        text.AppendLine("exit hint=" + (GameObject.Find("ExitInfo") != null) + " url=" + (Application.openedURL ?? "-"));
+            + " decorations=" + UnityEngine.Object.FindObjectsOfType<DecorationProxy>().Length
+            + (sky == null ? "" : " sky offset=" + F(sky.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex").y))
+            + (tint == null ? "" : " tint=" + tint.GetComponent<Renderer>().sharedMaterial.GetColor("_Color")));
+        InterstitialAd interstitial = InterstitialAd.current;
+        text.AppendLine("ads: interstitial " + (interstitial == null ? "none" : (interstitial.IsLoaded() ? "loaded" : "not loaded") + ", shown " + interstitial.shown)
+            + " leaderboard: shown " + Social.shownLeaderboard + ", took [" + string.Join(",", Social.reported) + "]");
+        text.AppendLine("scene=" + Application.loadedLevelName + " exit hint=" + (GameObject.Find("ExitInfo") != null) + " url=" + (Application.openedURL ?? "-"));
         text.AppendLine("stored: " + string.Join(" ", PlayerPrefs.All.Select(p => p.Key + "=" + p.Value)));
         return text.ToString();
     }

@@ -37,12 +37,12 @@ static partial class Play
     {
         Vector3 pos = Bird.transform.position;
         float speed = Find<MoveInScene>().getSpeed();
-        float t = (pos.y + 4) / 30f + 2 * Session.Frame;
+        float t = (pos.y + 4) / 10f + 2 * Session.Frame;
         float x = pos.x + (Hero.nDir / 2 > 0 ? 1 : -1) * speed * 0.8f * t;
         if (x > 2.5f) x = 5 - x;
         if (x < -2.5f) x = -5 - x;
         session.Tap(x, -4.5f);
-        session.Wait(0.4f);
+        session.Wait(0.8f);
     }
 
     public static string Label(UiShowIconNum label) { return Session.Read(label); }
@@ -54,7 +54,7 @@ static partial class Play
     public static void Miss(Session session)
     {
         session.Tap(Bird.transform.position.x > 0 ? -2.9f : 2.9f, -4.5f);
-        session.Wait(0.5f);
+        session.Wait(0.9f);
     }
 
     /// <summary>The missile's trigger message on the bird, with the bird at height y; the score gained.</summary>

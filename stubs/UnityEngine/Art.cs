@@ -79,8 +79,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 
-        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-
         public bool Play() { return clip != null && Play(clip.name); }
 
         /// <summary>Plays the state from its current time and stops the others.</summary>

@@ -84,7 +84,6 @@ namespace UnityEngine
             if (op != null)
             {
                 Application.operations.Clear();
-                op.isDone = true;
                 pendingLoad = op.sceneIndex;
             }
             if (pendingLoad >= 0) LoadScene(pendingLoad);

@@ -71,8 +71,6 @@ namespace UnityEngine
         [SerializeField] bool m_Active = true;
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -157,7 +155,6 @@ namespace UnityEngine
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
@@ -193,7 +190,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal List<Transform> children = new List<Transform>();
         [SerializeField] Vector3 m_LocalPosition;
@@ -219,8 +216,6 @@ namespace UnityEngine
         internal void SetParentRaw(Transform p) { m_Parent = p; p.children.Add(this); }
 
         public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal float WorldAngle { get { return m_LocalAngle + (m_Parent == null ? 0 : m_Parent.WorldAngle); } }
 
@@ -246,9 +241,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
         public Vector3 right { get { return Turn(new Vector3(1, 0, 0), WorldAngle); } }
-
-        /// <summary>Rotation about z in degrees; the 2D game turns about no other axis.</summary>
-        public float eulerAngleZ { get { return WorldAngle; } }
 
         public void Rotate(Vector3 axis, float angle, Space relativeTo) { m_LocalAngle += axis.z * angle; }
         public void Rotate(float x, float y, float z) { m_LocalAngle += z; }

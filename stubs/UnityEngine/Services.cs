@@ -68,7 +68,6 @@ namespace UnityEngine
     {
         internal int sceneIndex;
         public bool allowSceneActivation = true;
-        public bool isDone;
     }
 
     public static class Application
