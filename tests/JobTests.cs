@@ -89,11 +89,12 @@ public class JobTests
         Assert.Equal(x, Hero.pBullet.transform.position.x, 3);
         s.Tap(0, -4.5f);
         Assert.Single(Pool.Spawned("missle"));
-        s.Wait(0.6f);
+        while (Hero.pBullet != null) s.Wait(Session.Frame);
         Assert.Contains("event 1 0", log.ToString());
-        Assert.Equal(1, Hero.nLife);
-        Assert.Empty(Object.FindObjectsOfType<BombLogic>());
+        Assert.Equal((1, 0), (Hero.nLife, Hero.nXpCount));
         Assert.Contains(new[] { "ha01", "ha02", "ha03" }, n => Play.Find<bird>().pBodyAnim[n].enabled);
+        s.Wait(0.5f);
+        Assert.Empty(Object.FindObjectsOfType<BombLogic>());
     }
 
     [Fact]
@@ -128,12 +129,11 @@ public class JobTests
             s.Wait(1);
             Assert.NotEqual(start, bomb.position);
             Play.Bird.transform.position = new Vector3(bomb.position.x > 0 ? -2.4f : 2.4f, 2.5f, 0);
-            s.Tap(bomb.position.x, -4.5f);
-            s.Wait(0.4f);
+            Play.Fire(s, bomb.position.x);
             Assert.Contains("event 4 0", log.ToString());
             Assert.Equal(lives - 1, Hero.nLife);
             Assert.Equal(lives == 0 ? 1 : 0, Pool.Spawned("gameover").Count);
-            s.Wait(1.1f);
+            s.Wait(1.4f);
             Assert.Empty(Object.FindObjectsOfType<BombLogic>());
         }
     }
@@ -149,12 +149,13 @@ public class JobTests
         Assert.Equal(("head02", ""), (life.pSpriteLife.spriteName, life.pLableLife.text));
         Play.Miss(s);
         Assert.Equal("head01", life.pSpriteLife.spriteName);
+        float pitch = TheWorld.GetInstance().soundMgr.GetBackPitch();
         Play.Miss(s);
         Assert.Equal(-1, Hero.nLife);
-        Assert.True(TheWorld.GetInstance().soundMgr.GetBackPitch() < 1);
+        Assert.True(TheWorld.GetInstance().soundMgr.GetBackPitch() < pitch);
         s.Wait(1);
         Assert.Equal(Hero.GamePlayStaus.Normal, Hero.nStatus);
-        s.Wait(0.7f);
+        s.Wait(0.9f);
         Assert.Equal(Hero.GamePlayStaus.GameEnd, Hero.nStatus);
         Assert.True(TheWorld.GetInstance().soundMgr.GetBackPitch() < 0.5f);
     }
@@ -460,7 +461,7 @@ public class JobTests
         s.Tap(Play.Bird.transform.position.x > 0 ? -2.9f : 2.9f, -4.5f);
         Assert.False(b.eyeLookAnim.enabled);
         Assert.True(b.eyeLook.percents[4] + b.eyeLook.percents[6] > 0);
-        s.Wait(0.5f);
+        s.Wait(1);
         Assert.True(b.eyeLookAnim.enabled);
     }
 

@@ -41,8 +41,7 @@ static partial class Play
         float x = pos.x + (Hero.nDir / 2 > 0 ? 1 : -1) * speed * 0.8f * t;
         if (x > 2.5f) x = 5 - x;
         if (x < -2.5f) x = -5 - x;
-        session.Tap(x, -4.5f);
-        session.Wait(0.8f);
+        Fire(session, x);
     }
 
     public static string Label(UiShowIconNum label) { return Session.Read(label); }
@@ -50,11 +49,17 @@ static partial class Play
 
 static partial class Play
 {
+    /// <summary>Taps low at x and runs frames until the missile is gone.</summary>
+    public static void Fire(Session session, float x)
+    {
+        session.Tap(x, -4.5f);
+        for (int i = 0; i < 40 && Hero.pBullet != null; i++) session.Wait(Session.Frame);
+    }
+
     /// <summary>Fires at the far side from the bird and waits until the missile is gone.</summary>
     public static void Miss(Session session)
     {
-        session.Tap(Bird.transform.position.x > 0 ? -2.9f : 2.9f, -4.5f);
-        session.Wait(0.9f);
+        Fire(session, Bird.transform.position.x > 0 ? -2.9f : 2.9f);
     }
 
     /// <summary>The missile's trigger message on the bird, with the bird at height y; the score gained.</summary>
