@@ -324,7 +324,7 @@ namespace UnityEngine
                     List<Component> added = new List<Component>();
                     copy = CopyTree(src, map, added);
                     copy.name = src.name + "(Clone)";
-                    copy.m_ActiveState(active && src.activeSelf);
+                    copy.SetActiveRaw(active && src.activeSelf);
                     foreach (Component c in added) CopyFields(map.First(p => ReferenceEquals(p.Value, c)).Key, c, map);
                     foreach (Component c in added) Added(c);
                 });
@@ -336,7 +336,7 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<Component> added)
         {
             GameObject go = new GameObject(src.name);
-            go.m_ActiveState(src.activeSelf);
+            go.SetActiveRaw(src.activeSelf);
             map[src] = go;
             map[src.transform] = go.transform;
             added.Add(go.transform);

@@ -79,7 +79,7 @@ namespace UnityEngine
             if (!asset) Engine.objects.Add(this);
         }
 
-        internal void m_ActiveState(bool active) { m_Active = active; }
+        internal void SetActiveRaw(bool active) { m_Active = active; }
 
         public string tag = "Untagged";
 
