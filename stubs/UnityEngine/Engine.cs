@@ -321,25 +321,25 @@ namespace UnityEngine
             {
                 Build(() =>
                 {
-                    List<Component> added = new List<Component>();
+                    List<(Component source, Component copy)> added = new List<(Component, Component)>();
                     copy = CopyTree(src, map, added);
                     copy.name = src.name + "(Clone)";
                     copy.SetActiveRaw(active && src.activeSelf);
-                    foreach (Component c in added) CopyFields(map.First(p => ReferenceEquals(p.Value, c)).Key, c, map);
-                    foreach (Component c in added) Added(c);
+                    foreach ((Component source, Component c) in added) CopyFields(source, c, map);
+                    foreach ((Component source, Component c) in added) Added(c);
                 });
             }
             finally { assetDepth = depth; }
             return original is GameObject ? copy : (Object)map[original];
         }
 
-        static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<Component> added)
+        static GameObject CopyTree(GameObject src, Dictionary<object, object> map, List<(Component, Component)> added)
         {
             GameObject go = new GameObject(src.name);
             go.SetActiveRaw(src.activeSelf);
             map[src] = go;
             map[src.transform] = go.transform;
-            added.Add(go.transform);
+            added.Add((src.transform, go.transform));
             foreach (Component c in src.components)
             {
                 if (c is Transform) continue;
@@ -347,7 +347,7 @@ namespace UnityEngine
                 n.gameObject = go;
                 go.components.Add(n);
                 map[c] = n;
-                added.Add(n);
+                added.Add((c, n));
             }
             foreach (Transform child in src.transform.children)
             {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -50,14 +51,7 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
-            }
-            return found.ToArray();
+            return Engine.ActiveOf<Component>().Where(type.IsInstanceOfType).ToArray<Object>();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
