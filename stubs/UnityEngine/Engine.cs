@@ -162,11 +162,12 @@ namespace UnityEngine
             return list;
         }
 
+        // Deactivation stops a script's coroutines; its pending Invokes still run, as in the engine.
         internal static void ActivationChanged(List<MonoBehaviour> before, List<MonoBehaviour> after)
         {
             if (buildDepth > 0) return;
             foreach (MonoBehaviour mb in before.Except(after))
-                if (mb.awoken && mb.enabled) { Call(mb, "OnDisable", null); Halt(mb); }
+                if (mb.awoken && mb.enabled) { Call(mb, "OnDisable", null); routines.RemoveAll(r => r.owner == mb); }
             foreach (MonoBehaviour mb in after.Except(before))
             {
                 if (!mb.awoken) Wake(mb);
