@@ -77,13 +77,13 @@ public class DecorationProxy : MonoBehaviour ,IObserver{
             
             if (m_fCumulate > 0)
             {
-                transform.Translate( fSpeedX * Time.deltaTime,fSpeedY * Time.deltaTime,0);
+                transform.Translate( fSpeedX * Time.deltaTime,fSpeedY * Time.deltaTime,0,Space.World);
                 m_fCumulate -= Time.deltaTime;
             }
         }
         else
         {
-            transform.Translate( fSpeedX * Time.deltaTime,fSpeedY * Time.deltaTime,0);
+            transform.Translate( fSpeedX * Time.deltaTime,fSpeedY * Time.deltaTime,0,Space.World);
         }
 	}
 }

@@ -17,6 +17,7 @@ public class DespawnMe : MonoBehaviour {
     void OnDisable()
     {
         bDespawed = true;
+        CancelInvoke("Despawn");
     }
     void Despawn()
     {

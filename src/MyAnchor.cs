@@ -7,7 +7,8 @@ public class MyAnchor : MonoBehaviour {
 	};
 	public Side m_emSide = Side.Left;
 	public float fXoffset = 0f;
-	private float fXOffsetPre = 0f;
+	// NaN differs from any offset, so the first Update places the object.
+	private float fXOffsetPre = float.NaN;
 	private Side m_emSidePre = Side.Left;
 	// Use this for initialization
 	void Start () {

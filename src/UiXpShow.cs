@@ -33,8 +33,8 @@ public class UiXpShow : MonoBehaviour , IObserver{
 	{
 		TheWorld.GetInstance().notifyCenter.RegistObserver(this);
 
-		// Enabling uses up one bought item to start the gauge full at 3. Otherwise the count
-		// resets to 0.
+		// Enabling uses up one bought item to start the gauge full at 3. Otherwise the count and
+		// the fill reset to 0.
 		if(TheWorld.GetInstance().hero.nXpItemCount > 0)
 		{
 			TheWorld.GetInstance().hero.nXpItemCount --;
@@ -45,6 +45,8 @@ public class UiXpShow : MonoBehaviour , IObserver{
 		else
 		{
 			TheWorld.GetInstance().hero.nXpCount = 0;
+			pSprite.fillAmount = 0;
+			fFillAmount = 0;
 		}
 
 	}

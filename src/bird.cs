@@ -103,7 +103,8 @@ public class bird : MonoBehaviour, IObserver {
 			Move_SingSpeedInfo speedInfo;
 			for(int i = 0; i < pSpeedList.Length; i ++){
 				speedInfo = pSpeedList[i];
-				if(fSpeed >= speedInfo.fMoveSpeed){
+				// The last tier only bounds the one below it: a speed past it keeps rising from that one.
+				if(fSpeed >= speedInfo.fMoveSpeed && i + 1 < pSpeedList.Length){
 					m_fSingSpeed = speedInfo.fSingSpeed;
 					pClipList = pBackSoundInfo.pClipSingList[speedInfo.nBackIndex].pClipSingList;
 					fBeginSpeed = speedInfo.fMoveSpeed;

@@ -216,6 +216,12 @@ public class JobTests
         Assert.Single(Pool.Spawned("eff_star2"));
         s.Wait(1.5f);
         Assert.Equal(1 / 3f, gauge.fillAmount, 3);
+
+        // Hidden through a miss, then shown again with no item left: the gauge is empty.
+        gauge.transform.parent.gameObject.SetActive(false);
+        Play.Miss(s);
+        gauge.transform.parent.gameObject.SetActive(true);
+        Assert.Equal((0, 0f), (Hero.nXpCount, gauge.fillAmount));
     }
 
     [Fact]
@@ -442,7 +448,12 @@ public class JobTests
         DecorationProxy decoration = Play.Find<DecorationProxy>();
         Assert.NotNull(decoration);
         Hero.nScore += 25;
-        s.Wait(11);
+        Vector3 from = decoration.transform.position;
+        s.Wait(1);
+        // It spins but drifts straight along its speed, toward the centre.
+        Vector3 drift = (decoration.transform.position - from).normalized;
+        Assert.Equal((-0.447f, -0.894f), ((float)System.Math.Round(drift.x, 3), (float)System.Math.Round(drift.y, 3)));
+        s.Wait(10);
         Assert.True(first == null);
         Assert.True(decoration == null);
         Assert.True(Object.FindObjectsOfType<GenScenceItem>().Length >= 2);
@@ -463,6 +474,15 @@ public class JobTests
         Assert.True(b.eyeLook.percents[4] + b.eyeLook.percents[6] > 0);
         s.Wait(1);
         Assert.True(b.eyeLookAnim.enabled);
+
+        // At the top speed tier the take-off song keeps the last tier's pitch.
+        s = Play.New();
+        b = Play.Find<bird>();
+        b.pSpeedList[3].fMoveSpeed = 10;
+        Play.Find<MoveInScene>().AddSpeed(10);
+        s.Tap(0, -4.5f);
+        s.Wait(2.5f);
+        Assert.Equal(1.6f, b.pSingAnim["fly01"].speed, 3);
     }
 
     [Fact]
@@ -473,6 +493,14 @@ public class JobTests
         Assert.Single(Pool.Spawned("boom01"));
         s.Wait(1);
         Assert.Empty(Pool.Spawned("boom01"));
+
+        // Despawned early and reused: the new one gets its own full time.
+        Play.HitBird(s);
+        s.Wait(0.5f);
+        Pool.Despawn(Pool.Spawned("boom01")[0]);
+        Pool.Spawn("boom01").gameObject.SetActive(true);
+        s.Wait(0.6f);
+        Assert.Single(Pool.Spawned("boom01"));
     }
 
     [Fact]
@@ -480,6 +508,9 @@ public class JobTests
     {
         Session s = Play.New();
         Assert.Equal(2.5f, GameObject.Find("RightAnchor").transform.position.x, 3);
+        MyAnchor left = new GameObject("LeftAnchor").AddComponent<MyAnchor>();
+        s.Wait(Session.Frame);
+        Assert.Equal(-3f, left.transform.position.x, 3);
         Assert.Null(GameObject.Find("AdRemove"));
         Play.Find<HideSomeThing>().bHide = false;
         s.Wait(Session.Frame);
