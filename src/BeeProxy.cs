@@ -68,6 +68,7 @@ public class BeeProxy: MonoBehaviour,IObserver
     private void DeswapMe()
     {
         StopAllCoroutines();
+        CancelInvoke("MoveAgain");
         // Unregistering keeps later score changes from triggering this again.
         TheWorld.GetInstance().notifyCenter.UnRegistObserver(this);
         TheWorld.GetInstance().hero.nBeeCount--;
@@ -90,8 +91,8 @@ public class BeeProxy: MonoBehaviour,IObserver
         // 2 seconds is 3 units per second.
         Vector3 vdir = (objTarget.transform.position - gameObject.transform.position)/fTimeFly;
         float fTime = 0f;
-        // Vector3.Angle is unsigned (0 to 180), so this turn is always counterclockwise.
-        float f = Vector3.Angle(transform.right, vdir);
+        // Vector3.Angle is unsigned (0 to 180); the cross product's z gives the side to turn to.
+        float f = Vector3.Angle(transform.right, vdir) * Mathf.Sign(Vector3.Cross(transform.right, vdir).z);
         transform.Rotate(Vector3.forward, f,Space.Self);
         while (fTime < fTimeFly)
         {
@@ -152,7 +153,7 @@ public class BeeProxy: MonoBehaviour,IObserver
 
         vecTarget.z = vecPos.z;
         Vector3 v = vecTarget - transform.position;
-        float f = Vector3.Angle(transform.right, v);
+        float f = Vector3.Angle(transform.right, v) * Mathf.Sign(Vector3.Cross(transform.right, v).z);
         // Turns a fixed number of degrees per frame while drifting. It stops once within one step
         // of facing the target.
         while(Mathf.Abs(f) > m_fRotateSpeed)
@@ -171,7 +172,7 @@ public class BeeProxy: MonoBehaviour,IObserver
             }
 
             v = vecTarget - transform.position;
-            f = Vector3.Angle(transform.right, v);
+            f = Vector3.Angle(transform.right, v) * Mathf.Sign(Vector3.Cross(transform.right, v).z);
         }
 
         transform.Rotate(Vector3.forward, f,Space.Self);

@@ -8,6 +8,7 @@ public class FlyToTarget : MonoBehaviour {
     public float fTimeFly = 2.0f;
 
     public float fxOff = 0.1f;
+    float fxOffSet;
     float fxDel;
     Vector3 vdir;
     float fTime;
@@ -15,7 +16,14 @@ public class FlyToTarget : MonoBehaviour {
 
     public float fDelay = 0.2f;
     bool bStart;
+    void Awake()
+    {
+        // The set offset, for each reuse from the pool; fxOff decays during a flight.
+        fxOffSet = fxOff;
+    }
+
 	void OnEnable () {
+        fxOff = fxOffSet;
         objTarget = GameObject.Find(TargetName);
         // Constant velocity that reaches the target after fTimeFly seconds.
         vdir = (objTarget.transform.position - gameObject.transform.position) / fTimeFly;

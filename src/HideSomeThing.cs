@@ -14,7 +14,7 @@ public class HideSomeThing : MonoBehaviour {
 		if(bPreHide != bHide){
 			bPreHide = bHide;
 			foreach(GameObject obj in pObjList){
-				obj.SetActive(bPreHide);
+				obj.SetActive(!bPreHide);
 			}
 		}
 	}

@@ -275,7 +275,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
             {
                 // Touches that hit a collider, such as a UI button, are skipped so they do not
                 // also trigger this action.
-                Ray posRay = pCamera.ScreenPointToRay(Input.mousePosition);
+                Ray posRay = pCamera.ScreenPointToRay(touch.position);
                 RaycastHit hit;
                 if (Physics.Raycast(posRay, out hit))
                 {
@@ -296,7 +296,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
             Touch touch = Input.GetTouch(i);
             if (touch.phase == TouchPhase.Began)
             {
-                Ray posRay = pCamera.ScreenPointToRay(Input.mousePosition);
+                Ray posRay = pCamera.ScreenPointToRay(touch.position);
                 RaycastHit hit;
                 if (Physics.Raycast(posRay, out hit))
                 {
@@ -320,7 +320,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
             {
                 Vector3 pos = pCamera.ScreenToWorldPoint(touch.position);
 
-                Ray posRay = pCamera.ScreenPointToRay(Input.mousePosition);
+                Ray posRay = pCamera.ScreenPointToRay(touch.position);
                 RaycastHit hit;
                 if (Physics.Raycast(posRay, out hit))
                 {

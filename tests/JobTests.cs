@@ -514,6 +514,8 @@ public class JobTests
         Assert.Null(GameObject.Find("AdRemove"));
         Play.Find<HideSomeThing>().bHide = false;
         s.Wait(Session.Frame);
+        Play.Find<HideSomeThing>().bHide = true;
+        s.Wait(Session.Frame);
         Assert.Null(GameObject.Find("Hideable"));
         s.Press("RateOpen");
         Assert.Equal("market://details?id=game", Application.openedURL);
