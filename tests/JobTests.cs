@@ -475,7 +475,7 @@ public class JobTests
         s.Wait(1);
         Assert.True(b.eyeLookAnim.enabled);
 
-        // At the top speed tier the take-off song keeps the last tier's pitch.
+        // At the last speed tier the take-off song reaches that tier's sing speed, with no error.
         s = Play.New();
         b = Play.Find<bird>();
         b.pSpeedList[3].fMoveSpeed = 10;
