@@ -167,7 +167,7 @@ namespace UnityEngine
         {
             if (buildDepth > 0) return;
             foreach (MonoBehaviour mb in before.Except(after))
-                if (mb.awoken && mb.enabled) { Call(mb, "OnDisable", null); routines.RemoveAll(r => r.owner == mb); }
+                if (mb.awoken && mb.enabled) { Call(mb, "OnDisable", null); mb.StopAllCoroutines(); }
             foreach (MonoBehaviour mb in after.Except(before))
             {
                 if (!mb.awoken) Wake(mb);
