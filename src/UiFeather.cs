@@ -21,7 +21,7 @@ public class UiFeather : MonoBehaviour, IObserver {
     /// value, and only gains play the pickup sound.
     /// </summary>
     public void OnNotify(Observable obj, int nEventType, object objValue) { 
-        if (nEventType == 6) {
+        if (nEventType == (int)NotifyCenter.EventDefine.HeroFeatherChanged) {
             m_nFeather = m_nFeather + (int)objValue;
             pLable.SetNum(m_nFeather);
 

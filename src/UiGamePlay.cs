@@ -163,7 +163,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
     void OnStartGameAnim()
     {
         TheWorld.GetInstance().hero.nStatus = Hero.GamePlayStaus.GameStartAnim;
-        TheWorld.GetInstance().notifyCenter.Notify(8, 0);
+        TheWorld.GetInstance().notifyCenter.Notify((int)NOTIFY_EVENT.GAME_START, 0);
         Destroy(pAnimInfo.objHitDestory);
         TheWorld.GetInstance().soundMgr.PlayEffect(pClickPlaySound.pSound, pClickPlaySound.fVoume);
     }
@@ -186,7 +186,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
             entry["openConfig"].speed = 1f;
             entry.Play("openConfig");
         }
-        TheWorld.GetInstance().notifyCenter.Notify(10, true);
+        TheWorld.GetInstance().notifyCenter.Notify((int)NOTIFY_EVENT.BIRD_FLAP, true);
         pAnimInfo.pSeting.SetContent();
         TheWorld.GetInstance().hero.nStatus = Hero.GamePlayStaus.GameConfig;
     }
@@ -215,7 +215,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
 
     public void StopBirdAnim()
     {
-        TheWorld.GetInstance().notifyCenter.Notify(10, false);
+        TheWorld.GetInstance().notifyCenter.Notify((int)NOTIFY_EVENT.BIRD_FLAP, false);
         TheWorld.GetInstance().hero.nStatus = Hero.GamePlayStaus.GameInit;
     }
 
@@ -368,14 +368,14 @@ public class UiGamePlay : MonoBehaviour, IObserver {
 
     public void OnNotify(Observable obj, int nEventType, object objValue)
     {
-        // Events 1 and 4 both cost a life and reset the XP; event 1 also removes one bomb.
+        // A miss and a bomb hit both cost a life and reset the XP; a miss also removes one bomb.
         // Dropping below zero ends the round after a 1.8 s delay.
-        if (nEventType == 1 || nEventType == 4)
+        if (nEventType == (int)NotifyCenter.EventDefine.HeroFail || nEventType == (int)HeroEvent.HeroHit)
         {
             TheWorld.GetInstance().hero.nLife = TheWorld.GetInstance().hero.nLife - 1;
             TheWorld.GetInstance().hero.nXpCount = 0;
 
-            if (nEventType == 1)
+            if (nEventType == (int)NotifyCenter.EventDefine.HeroFail)
             {
                 BombLogic entry = FindObjectOfType<BombLogic>();
                 if (entry != null)
@@ -394,7 +394,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
                 Invoke("DieEffect", 1.8f);
             }
         }
-        else if (nEventType == 2)
+        else if (nEventType == (int)HeroEvent.HeroScoreChange)
         {
             m_nHitCount++;
             int score = TheWorld.GetInstance().hero.nScore;
@@ -439,7 +439,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
                 }
             }
         }
-        else if (nEventType == 7)
+        else if (nEventType == (int)NotifyCenter.EventDefine.LifeLineRunEnd)
         {
             Vector3 position = objLifeLine.transform.position;
             // Moves the life line to the remaining distance to the next extra life, measured up
@@ -449,7 +449,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
 
             objLifeLine.SendMessage("LineSetPos");
         }
-        else if (nEventType == 9)
+        else if (nEventType == (int)NOTIFY_EVENT.INFO_GLFLY)
         {
             OnBirdFly();
         }

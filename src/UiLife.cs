@@ -47,7 +47,7 @@ public class UiLife : MonoBehaviour,IObserver {
     {
         if (!bProcess)
             return;
-        if (nEventType == 5)
+        if (nEventType == (int)HeroEvent.HeroLifeChange)
         {
             int nLife = TheWorld.GetInstance().hero.nLife;
             if (nLife > 0)

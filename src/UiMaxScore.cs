@@ -49,7 +49,7 @@ public class UiMaxScore : MonoBehaviour , IObserver{
 
 	public void OnNotify(Observable obj , int nEventType , object objValue)
 	{
-		if(nEventType == 2){
+		if(nEventType == (int)HeroEvent.HeroScoreChange){
 			{
 				if(TheWorld.GetInstance().hero.nScore > m_nMaxCount)
 				{

@@ -22,7 +22,7 @@ public class UiScore : MonoBehaviour , IObserver{
 
 	public void OnNotify(Observable obj , int nEventType , object objValue)
 	{
-		if(nEventType == 2){
+		if(nEventType == (int)HeroEvent.HeroScoreChange){
 			{
 				pLable.SetNum(TheWorld.GetInstance().hero.nScore);
 			}

@@ -53,7 +53,7 @@ public class UiShop : MonoBehaviour {
 		TheWorld.GetInstance().hero.nLifeItemCount ++;
 		TheWorld.GetInstance().hero.nFeatherCount -= nLifePrice;
 		// Event 6 carries the change as a negative amount, not the new balance.
-		TheWorld.GetInstance().notifyCenter.Notify(6, -nLifePrice);
+		TheWorld.GetInstance().notifyCenter.Notify((int)NotifyCenter.EventDefine.HeroFeatherChanged, -nLifePrice);
 		pGoldTotal.SetNum(TheWorld.GetInstance().hero.nFeatherCount);
 
 		// All three rows are refreshed because the lower balance may disable the other buttons
@@ -65,7 +65,7 @@ public class UiShop : MonoBehaviour {
 	{
 		TheWorld.GetInstance().hero.nBeeXpCount ++;
 		TheWorld.GetInstance().hero.nFeatherCount -= nBeeXpPrice;
-		TheWorld.GetInstance().notifyCenter.Notify(6, -nBeeXpPrice);
+		TheWorld.GetInstance().notifyCenter.Notify((int)NotifyCenter.EventDefine.HeroFeatherChanged, -nBeeXpPrice);
 		pGoldTotal.SetNum(TheWorld.GetInstance().hero.nFeatherCount);
 
 		resetCountInfo();
@@ -75,7 +75,7 @@ public class UiShop : MonoBehaviour {
 	{
 		TheWorld.GetInstance().hero.nXpItemCount ++;
 		TheWorld.GetInstance().hero.nFeatherCount -= nXpPrice;
-		TheWorld.GetInstance().notifyCenter.Notify(6, -nXpPrice);
+		TheWorld.GetInstance().notifyCenter.Notify((int)NotifyCenter.EventDefine.HeroFeatherChanged, -nXpPrice);
 		pGoldTotal.SetNum(TheWorld.GetInstance().hero.nFeatherCount);
 
 		resetCountInfo();

@@ -53,7 +53,7 @@ public class UiXpShow : MonoBehaviour , IObserver{
 
 	public void OnNotify(Observable obj , int nEventType , object objValue)
 	{
-		if(nEventType == 3){
+		if(nEventType == (int)HeroEvent.HeroXpCountChange){
 			// objValue must be a boxed int. A value of 0 empties the gauge at once, and other
 			// values are ignored.
 			if((int)objValue == 0)
