@@ -28,19 +28,15 @@ public class GameCoordinate
     {
     }
 
-    /// <summary>
-    /// Arguments do not map in order: fButtom becomes the real bottom, fButtom1 the play bottom and
-    /// fTop1 the peak top.
-    /// </summary>
-    public void SetInfo(float fLeft,float fRight,float fTop,float fButtom,float fBannerSize,float fButtom1,float fTop1)
+    public void SetInfo(float fLeft,float fRight,float fTop,float fButtomReal,float fBannerSize,float fButtom,float fMaxScoreTop)
     {
         m_fTop = fTop;
-        m_fBottom = fButtom1;
+        m_fBottom = fButtom;
         m_fLeft = fLeft;
         m_fRight = fRight;
         m_fBannerSize = fBannerSize;
-        m_fBottomReal = fButtom;
-        m_fMaxScoreTop = fTop1;
+        m_fBottomReal = fButtomReal;
+        m_fMaxScoreTop = fMaxScoreTop;
     }
 
     public float getLeftLimit()

@@ -24,8 +24,8 @@ public class GenScenceMgr : MonoBehaviour ,IObserver
         gDelTemp.Add(pItem);
     }
     void Start () {
-        var _List = FindObjectsOfType(typeof (GenScenceItem));
-        foreach( GenScenceItem pItem in _List )
+        var listItem = FindObjectsOfType(typeof (GenScenceItem));
+        foreach( GenScenceItem pItem in listItem )
         {
             glist.Add(pItem);    
         }

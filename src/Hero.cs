@@ -45,7 +45,7 @@ public class Hero
 
     private int m_nXpCount = 0;
 
-    private int m_nLifeCount = 0;
+    private int m_nLifeItemCount = 0;
 
     private int m_nBeeXpCount = 0;
 
@@ -61,12 +61,12 @@ public class Hero
     {
         get
         {
-            return m_nLifeCount;
+            return m_nLifeItemCount;
         }
         set
         {
-            m_nLifeCount = value;
-            PlayerPrefs.SetInt("LifeCount", m_nLifeCount);
+            m_nLifeItemCount = value;
+            PlayerPrefs.SetInt("LifeCount", m_nLifeItemCount);
         }
     }
 
@@ -198,7 +198,7 @@ public class Hero
         m_nFeatherCount = PlayerPrefs.GetInt("FeatherCount");
         // Init writes the backing fields directly, so loading does not write the values back to
         // PlayerPrefs.
-        m_nLifeCount = PlayerPrefs.GetInt("LifeCount");
+        m_nLifeItemCount = PlayerPrefs.GetInt("LifeCount");
         m_nBeeXpCount = PlayerPrefs.GetInt("BeeXpCount");
         m_nXpItemCount = PlayerPrefs.GetInt("XpItemCount");
         bMark = PlayerPrefs.GetInt("Mark") > 0;

@@ -54,9 +54,9 @@ public class InputMgr:Observable
                 if (Time.time - m_fPrePush > m_fHoldTime)
                 {
                     // Only the world x of the pointer under the main camera is sent.
-                    float fPos1 = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
+                    float fPos = Camera.main.ScreenToWorldPoint(Input.mousePosition).x;
                     m_bHasSend = true;
-                    Notify((int)EM_INPUT.EM_HoldBegin, fPos1);
+                    Notify((int)EM_INPUT.EM_HoldBegin, fPos);
                     return;
                 }
             }

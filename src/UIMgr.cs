@@ -9,13 +9,13 @@ public class UIMgr : IObserver {
     /// </summary>
     public void LoadScence(string scenceName)
     {
-        m_bNextScenceName = scenceName;
+        m_strNextScenceName = scenceName;
         Application.LoadLevel("loading");
     }
 
     public string GetNextScenceName()
     {
-        return m_bNextScenceName;
+        return m_strNextScenceName;
     }
 
     public void MessageBox(string s)
@@ -26,5 +26,5 @@ public class UIMgr : IObserver {
     { 
     }
 
-    private string m_bNextScenceName;
+    private string m_strNextScenceName;
 }

@@ -31,9 +31,9 @@ public class UiMaxScore : MonoBehaviour , IObserver{
 	{
 		TheWorld.GetInstance().notifyCenter.RegistObserver(this);
 
-		int num = PlayerPrefs.GetInt("CacheScore");
-		if(num > 0){
-			TheWorld.GetInstance().gameCenter.ReportScore(num);
+		int nCacheScore = PlayerPrefs.GetInt("CacheScore");
+		if(nCacheScore > 0){
+			TheWorld.GetInstance().gameCenter.ReportScore(nCacheScore);
 		}
 
 		vecLocalPos = pBest.localPosition;

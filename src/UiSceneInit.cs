@@ -14,9 +14,9 @@ public class UiSceneInit : MonoBehaviour {
 	void Awake()
 	{
 		// GetInt gives 0 when the key is absent, so the first Awake stores 1.
-		int num = PlayerPrefs.GetInt("playCount");
-		num++;
-		PlayerPrefs.SetInt("playCount", num);
+		int nPlayCount = PlayerPrefs.GetInt("playCount");
+		nPlayCount++;
+		PlayerPrefs.SetInt("playCount", nPlayCount);
 
 		if (pCameraUI != null)
 		{

@@ -29,7 +29,7 @@ public class UiShowIconNum : MonoBehaviour {
 	/// <summary>
 	/// A float, so small per-frame steps accumulate. Only the truncated integer is drawn.
 	/// </summary>
-	private float m_nValue;
+	private float m_fValue;
 	private int m_nTargetValue;
 	public float fSpeed = 1;
 
@@ -45,42 +45,42 @@ public class UiShowIconNum : MonoBehaviour {
 
 	public bool IsFinish()
 	{
-		return m_nTargetValue == m_nValue;
+		return m_nTargetValue == m_fValue;
 	}
 
 	// Update is called once per frame
 	void Update () {
 
-		if(m_nTargetValue != m_nValue)
+		if(m_nTargetValue != m_fValue)
 		{
 			float fDelta = 0;
-			if (m_nTargetValue > m_nValue)
+			if (m_nTargetValue > m_fValue)
 			{
 				fDelta = fSpeed * Time.deltaTime;
 			
 				// Clamps the step to the remaining distance so the value stops at the target
 				// instead of passing it.
-				if (m_nValue + fDelta > m_nTargetValue)
+				if (m_fValue + fDelta > m_nTargetValue)
 				{
-					fDelta = m_nTargetValue - m_nValue;
+					fDelta = m_nTargetValue - m_fValue;
 				}
 			}
 			else
 			{
 				fDelta = -fSpeed * Time.deltaTime;
-				if (m_nValue + fDelta < m_nTargetValue)
+				if (m_fValue + fDelta < m_nTargetValue)
 				{
-					fDelta = m_nTargetValue - m_nValue;
+					fDelta = m_nTargetValue - m_fValue;
 				}
 			}
 
-			setNum(m_nValue + fDelta);
+			setNum(m_fValue + fDelta);
 		}		
 	}
 
 	void setNum(float num)
 	{
-		m_nValue = num;
+		m_fValue = num;
 		string numStr = ((int)num).ToString();
 		
 		int nNumSize = numStr.Length;
@@ -163,6 +163,6 @@ public class UiShowIconNum : MonoBehaviour {
 		bInit = true;
 		vecLocalPos = transform.localPosition;
 		fScale = transform.localScale.x;
-		m_nValue = 0;
+		m_fValue = 0;
 	}
 }

@@ -99,16 +99,16 @@ public class UiXpShow : MonoBehaviour , IObserver{
 
 		// Fill only rises, at fSpeed per second, and snaps to the target. A count of 2 gives about
 		// 0.667.
-		float txV = TheWorld.GetInstance().hero.nXpCount / 3.0f;
+		float fTargetFill = TheWorld.GetInstance().hero.nXpCount / 3.0f;
 
-		if(fFillAmount < txV)
+		if(fFillAmount < fTargetFill)
 		{
 			fFillAmount += fSpeed * Time.deltaTime;
 		}
 		
-		if(fFillAmount >= txV)
+		if(fFillAmount >= fTargetFill)
 		{
-			fFillAmount = txV;
+			fFillAmount = fTargetFill;
 			bProcess = false;
 		}
 

@@ -37,7 +37,7 @@ public class bird : MonoBehaviour, IObserver {
 	public float fSingVolume = 1f;
 
 	private int m_nHitCount = 0;
-	private int m_fTopSpeedIndex = 1;
+	private int m_nTopSpeedIndex = 1;
 
 	void Start(){
 		TheWorld.GetInstance().soundMgr.m_pBirdSing = pBirdSing;
@@ -111,17 +111,17 @@ public class bird : MonoBehaviour, IObserver {
 					fEndSpeed = pSpeedList[i + 1].fMoveSpeed;
 					fSingDis = pSpeedList[i + 1].fSingSpeed - m_fSingSpeed;
 				}else{
-					m_fTopSpeedIndex = i;
+					m_nTopSpeedIndex = i;
 					break;
 				}
 			}
 		}else{
-			Move_SingSpeedInfo toSpeedInfo = pSpeedList[m_fTopSpeedIndex - 1];
+			Move_SingSpeedInfo toSpeedInfo = pSpeedList[m_nTopSpeedIndex - 1];
 			m_fSingSpeed = toSpeedInfo.fSingSpeed;
 			pClipList = pBackSoundInfo.pClipSingList[toSpeedInfo.nBackIndex].pClipSingList;
 			fBeginSpeed = toSpeedInfo.fMoveSpeed;
-			fEndSpeed = pSpeedList[m_fTopSpeedIndex].fMoveSpeed;
-			fSingDis = pSpeedList[m_fTopSpeedIndex].fSingSpeed - m_fSingSpeed;
+			fEndSpeed = pSpeedList[m_nTopSpeedIndex].fMoveSpeed;
+			fSingDis = pSpeedList[m_nTopSpeedIndex].fSingSpeed - m_fSingSpeed;
 		}
 		
 		float fOffsetPitch = ((fSpeed - fBeginSpeed)/(fEndSpeed - fBeginSpeed)) * fSingDis;
