@@ -10,7 +10,7 @@ public class BeeInfo
     /// Chance of spawning a bee per unit of the value sent with event 2; for example 0.1 with a
     /// value of 3 gives a 30% chance.
     /// </summary>
-    public float fBeePerScore = 00.1f;
+    public float fBeePerScore = 0.1f;
 
     public int nMaxBee;
 }
@@ -201,7 +201,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
     {
         // Plays the same clip backward from its end and waits for the longest one before giving
         // control back to the start screen.
-        float fMaxAnim = 0; ;
+        float fMaxAnim = 0;
         foreach (Animation entry in pAnimInfo.pListAnimation)
         {
             entry["openConfig"].time = entry["openConfig"].clip.length;
@@ -482,7 +482,7 @@ public class UiGamePlay : MonoBehaviour, IObserver {
         if (TheWorld.GetInstance().admob.ShowInterstitial())
             return;
 
-        float fMaxAnim = 0; ;
+        float fMaxAnim = 0;
         foreach (Animation entry in pAnimInfo.pListAnimation)
         {
             entry["Pause"].time = entry["Pause"].clip.length;

@@ -32,9 +32,7 @@ public class UiShop : MonoBehaviour {
 
 	public void showScore()
 	{
-		Hero hero = TheWorld.GetInstance().hero;
-		int nCount = hero.nFeatherCount;
-		pGoldTotal.SetNum(nCount);
+		pGoldTotal.SetNum(TheWorld.GetInstance().hero.nFeatherCount);
 		pLifePrice.SetNum(nLifePrice);
 		pBeeXpPrice.SetNum(nBeeXpPrice);
 		pXpPrice.SetNum(nXpPrice);

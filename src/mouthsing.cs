@@ -13,7 +13,7 @@ public class mouthsing : MonoBehaviour {
 			}else{
 				bSecond = true;
 				if(!pOwner.pBackSoundInfo.bSecond){
-					pOwner.pSingAnim.Stop();;
+					pOwner.pSingAnim.Stop();
 					pOwner.strAnimSing = "fly02";
 					pOwner.pSingAnim.Play("fly02");
 				}else{
