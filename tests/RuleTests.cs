@@ -6,7 +6,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches the game rests on.</summary>
 public class RuleTests
 {
     static Hero Hero { get { return Play.Hero; } }

@@ -5,8 +5,8 @@ using PathologicalGames;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test for each job in DESIGN.md, through the example's scene.</summary>
-public class JobTests
+/// <summary>One test for each part of the game, through the example's scene.</summary>
+public class GameTests
 {
     static SpawnPool Pool { get { return PoolManager.globalSpawPool; } }
     static Hero Hero { get { return Play.Hero; } }
