@@ -119,11 +119,11 @@ public class BossHited : MonoBehaviour ,IObserver
             TheWorld.GetInstance().hero.nXpCount++;
             pXpEffect.Play();
             
-            Transform ps =
+            Transform effect =
                 PoolManager.globalSpawPool.Spawn("eff_star2");
                         
-            ps.position = transform.position;
-            ps.gameObject.SetActive(true);
+            effect.position = transform.position;
+            effect.gameObject.SetActive(true);
         }
         else
         {

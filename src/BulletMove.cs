@@ -95,9 +95,9 @@ public class BulletMove : MonoBehaviour
         // A nonzero value flags the hit for despawn in Update.
         m_fTimeLeft = Time.time;
 
-        Transform ps =
+        Transform effect =
             PoolManager.globalSpawPool.Spawn("boom01");
-        ps.position = transform.position;
-        ps.gameObject.SetActive(true);
+        effect.position = transform.position;
+        effect.gameObject.SetActive(true);
     }
 }
